@@ -128,7 +128,7 @@ namespace Renvenor.BRAVEBEX.Common.GUI
             this.myGradPanel1.EndColor = System.Drawing.SystemColors.Control;
             this.myGradPanel1.Font = new System.Drawing.Font("Arial", 9F);
             this.myGradPanel1.ForeColor = System.Drawing.Color.Navy;
-            this.myGradPanel1.GradientAngle = 90F;
+            this.myGradPanel1.GradientAngle = 90;
             this.myGradPanel1.Highlight = false;
             this.myGradPanel1.IsButton = false;
             this.myGradPanel1.Location = new System.Drawing.Point(0, -1);
