@@ -4,10 +4,12 @@ namespace NetFwTypeLib
     using System.Runtime.InteropServices;
 
     /// <summary>
-    /// Embedded interop declarations. The GUIDs, DispIds and enum values must match the Windows
-    /// Firewall type library, or the COM calls bind to the wrong members.
+    /// Interop declarations. The GUIDs, DispIds and enum values must match the Windows Firewall
+    /// type library, or the COM calls bind to the wrong members. They carry no TypeIdentifier:
+    /// compilers hide such types of a referenced assembly, and the utility and the firewall
+    /// stand-in share these from this one assembly.
     /// </summary>
-    [ComImport, Guid("F7898AF5-CAC4-4632-A2EC-DA06E5111AF2"), TypeIdentifier]
+    [ComImport, Guid("F7898AF5-CAC4-4632-A2EC-DA06E5111AF2")]
     public interface INetFwMgr
     {
         INetFwPolicy LocalPolicy
@@ -18,7 +20,7 @@ namespace NetFwTypeLib
         }
     }
 
-    [ComImport, TypeIdentifier, Guid("D46D2478-9AC9-4008-9DC7-5563CE5536CC")]
+    [ComImport, Guid("D46D2478-9AC9-4008-9DC7-5563CE5536CC")]
     public interface INetFwPolicy
     {
         INetFwProfile CurrentProfile
@@ -33,7 +35,7 @@ namespace NetFwTypeLib
         INetFwProfile GetProfileByType([In] NetFwTypeLib.NET_FW_PROFILE_TYPE_ profileType);
     }
 
-    [ComImport, Guid("174A0DDA-E9F9-449D-993B-21AB667CA456"), TypeIdentifier]
+    [ComImport, Guid("174A0DDA-E9F9-449D-993B-21AB667CA456")]
     public interface INetFwProfile
     {
         bool FirewallEnabled
@@ -58,7 +60,7 @@ namespace NetFwTypeLib
         }
     }
 
-    [ComImport, Guid("644EFD52-CCF9-486C-97A2-39F352570B30"), TypeIdentifier]
+    [ComImport, Guid("644EFD52-CCF9-486C-97A2-39F352570B30")]
     public interface INetFwAuthorizedApplications : System.Collections.IEnumerable
     {
         /// <summary>
@@ -79,7 +81,7 @@ namespace NetFwTypeLib
         new System.Collections.IEnumerator GetEnumerator();
     }
 
-    [ComImport, TypeIdentifier, Guid("B5E64FFA-C2C5-444E-A301-FB5E00018050")]
+    [ComImport, Guid("B5E64FFA-C2C5-444E-A301-FB5E00018050")]
     public interface INetFwAuthorizedApplication
     {
         string Name
@@ -135,7 +137,7 @@ namespace NetFwTypeLib
         }
     }
 
-    [ComImport, Guid("C0E9D7FA-E07E-430A-B19A-090CE82D92E2"), TypeIdentifier]
+    [ComImport, Guid("C0E9D7FA-E07E-430A-B19A-090CE82D92E2")]
     public interface INetFwOpenPorts : System.Collections.IEnumerable
     {
         [DispId(2)]
@@ -150,7 +152,7 @@ namespace NetFwTypeLib
         new System.Collections.IEnumerator GetEnumerator();
     }
 
-    [ComImport, TypeIdentifier, Guid("E0483BA0-47FF-4D9C-A6D6-7741D0B195F7")]
+    [ComImport, Guid("E0483BA0-47FF-4D9C-A6D6-7741D0B195F7")]
     public interface INetFwOpenPort
     {
         string Name
@@ -204,11 +206,6 @@ namespace NetFwTypeLib
         }
     }
 
-    /// <summary>
-    /// The type library GUID and name let the runtime treat this enum as the same type as in other
-    /// assemblies that embed it.
-    /// </summary>
-    [TypeIdentifier("58fbcf7c-e7a9-467c-80b3-fc65e8fcca08", "NetFwTypeLib.NET_FW_IP_VERSION_")]
     public enum NET_FW_IP_VERSION_
     {
         NET_FW_IP_VERSION_V4 = 0,
@@ -217,7 +214,6 @@ namespace NetFwTypeLib
         NET_FW_IP_VERSION_MAX = 3,
     }
 
-    [TypeIdentifier("58fbcf7c-e7a9-467c-80b3-fc65e8fcca08", "NetFwTypeLib.NET_FW_PROFILE_TYPE_")]
     public enum NET_FW_PROFILE_TYPE_
     {
         NET_FW_PROFILE_DOMAIN = 0,
@@ -226,7 +222,6 @@ namespace NetFwTypeLib
         NET_FW_PROFILE_TYPE_MAX = 3,
     }
 
-    [TypeIdentifier("58fbcf7c-e7a9-467c-80b3-fc65e8fcca08", "NetFwTypeLib.NET_FW_IP_PROTOCOL_")]
     public enum NET_FW_IP_PROTOCOL_
     {
         /// <summary>
@@ -238,7 +233,6 @@ namespace NetFwTypeLib
         NET_FW_IP_PROTOCOL_ANY = 256,
     }
 
-    [TypeIdentifier("58fbcf7c-e7a9-467c-80b3-fc65e8fcca08", "NetFwTypeLib.NET_FW_SCOPE_")]
     public enum NET_FW_SCOPE_
     {
         NET_FW_SCOPE_ALL = 0,
