@@ -1,0 +1,1 @@
+UPDATE Devices SET Active = 1
