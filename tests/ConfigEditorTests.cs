@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using Renvenor.BRAVEBEX.ConfigEditor;
 using Renvenor.BRAVEBEX.ConfigEditor.Defs;
+using Functions = Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility.Functions;
 using Xunit;
 
 namespace DLS.Tests
@@ -21,7 +22,8 @@ namespace DLS.Tests
         public ConfigEditorTests()
         {
             File.Delete(database);
-            Sql("CREATE TABLE ConfigDocuments (Id INTEGER PRIMARY KEY, Data TEXT)", null);
+            List<string> lines;
+            Functions.CreateDatabase(false, "SQLITE", Worker.Recording(out lines));
         }
 
         public void Dispose()
