@@ -31,7 +31,7 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
         public static void ConfigDatabase(bool showMessages, string server, BackgroundWorker bw)
         {
             string active = string.IsNullOrEmpty(server) ? SqlExpressInstanceName : server;
-            RunDatabaseCommand(showMessages, "Setting the active database to " + active, bw, () =>
+            RunReported(showMessages, "Setting the active database to " + active, bw, () =>
             {
                 SetSetting("DatabaseServer", active);
                 bw.ReportProgress(-1, "The active database is now " + active);
@@ -45,7 +45,7 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
         public static void CreateDatabase(bool showMessages, string server, BackgroundWorker bw)
         {
             server = DatabaseServer(server);
-            RunDatabaseCommand(showMessages, "Creating the database on " + server, bw, () =>
+            RunReported(showMessages, "Creating the database on " + server, bw, () =>
             {
                 if (!IsSQLite(server))
                 {
@@ -75,7 +75,7 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
                 bw.ReportProgress(-1, "The database on " + server + " is left as it is");
                 return;
             }
-            bool deleted = RunDatabaseCommand(showMessages, "Deleting the database on " + server, bw, () =>
+            bool deleted = RunReported(showMessages, "Deleting the database on " + server, bw, () =>
             {
                 if (IsSQLite(server))
                 {
@@ -106,7 +106,7 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
         public static void MigrateDatabase(bool showMessages, BackgroundWorker bw)
         {
             string target = DatabaseServer(string.Empty);
-            RunDatabaseCommand(showMessages, "Migrating the database from " + SqlExpressInstanceName + " to " + target, bw, () =>
+            RunReported(showMessages, "Migrating the database from " + SqlExpressInstanceName + " to " + target, bw, () =>
             {
                 using (DbConnection source = OpenDatabase(SqlExpressInstanceName, true))
                 using (DbConnection destination = OpenDatabase(target, false))
@@ -126,7 +126,7 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
         public static void ExecuteActivateDevicesSQL(bool showMessages, string server, BackgroundWorker bw)
         {
             server = DatabaseServer(server);
-            RunDatabaseCommand(showMessages, "Activating the devices on " + server, bw, () =>
+            RunReported(showMessages, "Activating the devices on " + server, bw, () =>
             {
                 using (DbConnection connection = OpenDatabase(server, true))
                 {
@@ -138,24 +138,6 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
         #endregion
 
         #region Database helpers
-        /// <summary>
-        /// Runs one command's work and reports any failure of it, with what was being done, instead
-        /// of throwing. Returns whether the work succeeded.
-        /// </summary>
-        static bool RunDatabaseCommand(bool showMessages, string doing, BackgroundWorker bw, Action work)
-        {
-            try
-            {
-                work();
-                return true;
-            }
-            catch (Exception ex)
-            {
-                ReportFailure(showMessages, doing + " failed: " + ex.Message, bw);
-                return false;
-            }
-        }
-
         /// <summary>
         /// The server given; when empty, the DatabaseServer setting; when that is empty too, the
         /// SQL Express instance.

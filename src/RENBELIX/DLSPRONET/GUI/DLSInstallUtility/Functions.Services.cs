@@ -78,7 +78,7 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
             StopClient(showMessages, bw);
             UninstallServices(showMessages, bw);
             UninstallUpdater(showMessages, bw);
-            RunReported(showMessages, "Turning server share mode off", bw, () => ServerShareModeOff(showMessages, bw));
+            ServerShareModeOff(showMessages, bw);
         }
 
         /// <summary>
@@ -151,22 +151,6 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
             foreach (string command in commands)
             {
                 RunProgram(showMessages, serviceControlProgram, string.Format(command, name, Path.Combine(InstallFolder, name + ".exe")), bw);
-            }
-        }
-
-        /// <summary>
-        /// Runs a command's work, reporting anything it throws as a failure of what it was doing
-        /// instead of letting it end the program.
-        /// </summary>
-        static void RunReported(bool showMessages, string doing, BackgroundWorker bw, Action work)
-        {
-            try
-            {
-                work();
-            }
-            catch (Exception ex)
-            {
-                ReportFailure(showMessages, doing + " failed: " + ex.Message, bw);
             }
         }
         #endregion

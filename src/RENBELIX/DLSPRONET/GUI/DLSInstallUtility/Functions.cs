@@ -138,6 +138,24 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
         }
 
         /// <summary>
+        /// Runs a command's work and reports anything it throws as a failure of what it was doing,
+        /// instead of letting it end the program. Returns whether the work succeeded.
+        /// </summary>
+        static bool RunReported(bool showMessages, string doing, BackgroundWorker bw, Action work)
+        {
+            try
+            {
+                work();
+                return true;
+            }
+            catch (Exception ex)
+            {
+                ReportFailure(showMessages, doing + " failed: " + ex.Message, bw);
+                return false;
+            }
+        }
+
+        /// <summary>
         /// Runs a program (no shell) from the install folder and reports each line it writes. A
         /// non-zero exit code is a failure, reported with the program's own text.
         /// </summary>
