@@ -28,7 +28,7 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
         /// </summary>
         public static void ServerShareModeOn(bool showMessages, BackgroundWorker bw)
         {
-            try
+            RunReported(showMessages, "Turning server share mode on", bw, () =>
             {
                 SetSetting("ServerShareMode", "true");
                 INetFwAuthorizedApplications applications = FirewallProfile().AuthorizedApplications;
@@ -39,7 +39,7 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
                 }
                 foreach (string service in ServiceNames())
                 {
-                    string program = Path.Combine(InstallFolder, service + ".exe");
+                    string program = ServiceProgram(service);
                     if (authorized.Contains(program))
                     {
                         bw.ReportProgress(-1, service + " is already allowed through the firewall");
@@ -54,11 +54,7 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
                     applications.Add(application);
                     bw.ReportProgress(-1, service + " is allowed through the firewall");
                 }
-            }
-            catch (Exception ex)
-            {
-                ReportFailure(showMessages, "Server share mode could not be turned on: " + ex.Message, bw);
-            }
+            });
         }
 
         /// <summary>
@@ -67,20 +63,16 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
         /// </summary>
         public static void ServerShareModeOff(bool showMessages, BackgroundWorker bw)
         {
-            try
+            RunReported(showMessages, "Turning server share mode off", bw, () =>
             {
                 SetSetting("ServerShareMode", "false");
                 INetFwAuthorizedApplications applications = FirewallProfile().AuthorizedApplications;
                 foreach (string service in ServiceNames())
                 {
-                    applications.Remove(Path.Combine(InstallFolder, service + ".exe"));
+                    applications.Remove(ServiceProgram(service));
                     bw.ReportProgress(-1, service + " is no longer allowed through the firewall");
                 }
-            }
-            catch (Exception ex)
-            {
-                ReportFailure(showMessages, "Server share mode could not be turned off: " + ex.Message, bw);
-            }
+            });
         }
 
         /// <summary>
@@ -101,15 +93,11 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
 
         static void SetWorkgroupMode(bool showMessages, bool on, BackgroundWorker bw)
         {
-            try
+            RunReported(showMessages, "Setting workgroup mode", bw, () =>
             {
                 SetSetting("WorkgroupMode", on.ToString().ToLower());
                 bw.ReportProgress(-1, "WorkgroupMode is " + on.ToString().ToLower());
-            }
-            catch (Exception ex)
-            {
-                ReportFailure(showMessages, "Workgroup mode could not be set: " + ex.Message, bw);
-            }
+            });
         }
 
         /// <summary>
@@ -118,7 +106,7 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
         /// </summary>
         public static void ConfigMultiCommsServer(bool showMessages, BackgroundWorker bw)
         {
-            try
+            RunReported(showMessages, "Opening the comms server's port", bw, () =>
             {
                 int port = int.Parse(GetSetting("CommsServerPort"));
                 INetFwOpenPorts ports = FirewallProfile().GloballyOpenPorts;
@@ -139,11 +127,7 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
                 openPort.Enabled = true;
                 ports.Add(openPort);
                 bw.ReportProgress(-1, "TCP port " + port + " is open for " + openPort.Name);
-            }
-            catch (Exception ex)
-            {
-                ReportFailure(showMessages, "The comms server's port could not be opened: " + ex.Message, bw);
-            }
+            });
         }
         #endregion
 
@@ -154,7 +138,7 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
         /// </summary>
         public static void UpdateFileList(bool showMessages, BackgroundWorker bw)
         {
-            try
+            RunReported(showMessages, "Writing " + fileListName, bw, () =>
             {
                 string listFile = Path.Combine(InstallFolder, fileListName);
                 string[] files = Directory.GetFiles(InstallFolder, "*", SearchOption.AllDirectories)
@@ -174,11 +158,7 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
                     }
                 }
                 bw.ReportProgress(-1, fileListName + " lists " + files.Length + " files");
-            }
-            catch (Exception ex)
-            {
-                ReportFailure(showMessages, fileListName + " could not be written: " + ex.Message, bw);
-            }
+            });
         }
 
         /// <summary>
@@ -186,7 +166,7 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
         /// </summary>
         public static void InstallPatchFile(bool showMessages, string fileName, BackgroundWorker bw)
         {
-            try
+            RunReported(showMessages, "Installing " + fileName, bw, () =>
             {
                 string patch = Path.Combine(InstallFolder, fileName);
                 if (!File.Exists(patch))
@@ -197,11 +177,7 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
                 {
                     bw.ReportProgress(-1, fileName + " is installed");
                 }
-            }
-            catch (Exception ex)
-            {
-                ReportFailure(showMessages, fileName + " could not be installed: " + ex.Message, bw);
-            }
+            });
         }
 
         /// <summary>
@@ -209,7 +185,7 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
         /// </summary>
         public static void InstallLanguageFile(bool showMessages, string language, BackgroundWorker bw)
         {
-            try
+            RunReported(showMessages, "Installing language " + language, bw, () =>
             {
                 string folder = Path.Combine(InstallFolder, "Languages", language);
                 if (!Directory.Exists(folder))
@@ -222,11 +198,7 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
                     File.Copy(file, Path.Combine(InstallFolder, Path.GetFileName(file)), true);
                     bw.ReportProgress(-1, "Copied " + Path.GetFileName(file));
                 }
-            }
-            catch (Exception ex)
-            {
-                ReportFailure(showMessages, "Language " + language + " could not be installed: " + ex.Message, bw);
-            }
+            });
         }
         #endregion
     }

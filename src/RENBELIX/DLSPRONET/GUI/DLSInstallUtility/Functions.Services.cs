@@ -150,7 +150,7 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
         {
             foreach (string command in commands)
             {
-                RunProgram(showMessages, serviceControlProgram, string.Format(command, name, Path.Combine(InstallFolder, name + ".exe")), bw);
+                RunProgram(showMessages, serviceControlProgram, string.Format(command, name, ServiceProgram(name)), bw);
             }
         }
         #endregion

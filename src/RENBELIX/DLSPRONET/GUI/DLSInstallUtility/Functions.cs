@@ -99,12 +99,19 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
         }
 
         /// <summary>
-        /// The product's Windows services: the Services setting, names separated by ';'. Each
-        /// service's program is &lt;name&gt;.exe in the install folder.
+        /// The product's Windows services: the Services setting, names separated by ';'.
         /// </summary>
         static string[] ServiceNames()
         {
             return GetSetting("Services").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries);
+        }
+
+        /// <summary>
+        /// A service's program: &lt;name&gt;.exe in the install folder.
+        /// </summary>
+        static string ServiceProgram(string name)
+        {
+            return Path.Combine(InstallFolder, name + ".exe");
         }
 
         /// <summary>
