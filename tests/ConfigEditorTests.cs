@@ -136,6 +136,29 @@ namespace DLS.Tests
         }
 
         [Fact]
+        public void TextThatDoesNotConvertIsLeftAndTheRestWrittenOnClosing()
+        {
+            Store("first");
+
+            Edit(form =>
+            {
+                PropertyGrid editor = Find<PropertyGrid>(form, "EPropGrid");
+                GridItemCollection items = editor.SelectedGridItem.Parent.GridItems;
+                editor.SelectedGridItem = items["Target"];
+                TextBox edit = EditBox(editor);
+                edit.Text = "server1";
+                // Enter, as the grid gets it from its edit box.
+                typeof(Control).GetMethod("ProcessDialogKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(edit, new object[] { Keys.Enter });
+                editor.SelectedGridItem = items["Timeout"];
+                EditBox(editor).Text = "xyz";
+            });
+
+            Rule written = Stored()[0];
+            Assert.Equal("server1", written.Target);
+            Assert.Equal(5, written.Timeout);
+        }
+
+        [Fact]
         public void DeletedRowIsWrittenAtOnce()
         {
             Store("first", "second");

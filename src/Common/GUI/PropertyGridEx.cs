@@ -38,7 +38,8 @@ namespace Renvenor.BRAVEBEX.Common.GUI
         }
 
         /// <summary>
-        /// Commits a value still being typed into the selected property.
+        /// Commits a value still being typed into the selected property; a text its converter
+        /// cannot turn into a value is left uncommitted and the property keeps its value.
         /// </summary>
         public void EndEdit()
         {
@@ -49,7 +50,15 @@ namespace Renvenor.BRAVEBEX.Common.GUI
                 return;
             }
             PropertyDescriptor descriptor = selected.PropertyDescriptor;
-            object value = descriptor.Converter.ConvertFromString(edit.Text);
+            object value;
+            try
+            {
+                value = descriptor.Converter.ConvertFromString(edit.Text);
+            }
+            catch (Exception)
+            {
+                return;
+            }
             if (!Equals(value, descriptor.GetValue(SelectedObject)))
             {
                 descriptor.SetValue(SelectedObject, value);
