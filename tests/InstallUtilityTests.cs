@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility;
 using Xunit;
 
@@ -40,6 +41,25 @@ namespace DLS.Tests
 
                 Assert.False(box.Visible);
             }
+        }
+
+        [Fact]
+        public void ErrorBeforeAnyCommandIsWrittenOut()
+        {
+            File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DLS.config"), "<configuration><appSettings>");
+            TextWriter standardError = Console.Error;
+            StringWriter error = new StringWriter();
+            Console.SetError(error);
+            try
+            {
+                Program.Main(new[] { "/configdatabasesqlite", "-quiet" });
+            }
+            finally
+            {
+                Console.SetError(standardError);
+            }
+
+            Assert.Contains("ConfigurationErrorsException", error.ToString());
         }
 
         [Theory]

@@ -150,10 +150,18 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
             catch (Exception ex)
             {
                 // statusBox is assigned only when a "/" argument is reached, so an exception
-                // thrown before that (in the Functions checks or SetupTraceListener) leaves it
-                // null, and this WriteLine then throws a NullReferenceException out of the catch
-                // block.
-                statusBox.WriteLine("Critical exception was thrown: " + ex.ToString());
+                // thrown before that (in the Functions checks or SetupTraceListener) goes to the
+                // log, if it is set up by then, and to the error output.
+                string critical = "Critical exception was thrown: " + ex.ToString();
+                if (statusBox != null)
+                {
+                    statusBox.WriteLine(critical);
+                }
+                else
+                {
+                    Trace.WriteLine(critical);
+                    Console.Error.WriteLine(critical);
+                }
             }
             finally
             {
@@ -188,11 +196,15 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
         }
 
         /// <summary>
-        /// Errors thrown in DoWork are carried in e.Error here and are not reported.
+        /// Errors thrown in DoWork are carried in e.Error here, and go to the status box and the
+        /// log; the next command still runs.
         /// </summary>
         static void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            //Finished, do nothing
+            if (e.Error != null)
+            {
+                statusBox.WriteLine("Critical exception was thrown: " + e.Error.ToString());
+            }
         }
 
         static void bw_DoWork(object sender, DoWorkEventArgs e)
@@ -368,6 +380,11 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
 
                 case "/install":
                     //The second parameter in teh extraParameters array should be the filename e.g. CP0535. We need to append .cmd to this
+                    if (extraParameters.Length < 2)
+                    {
+                        ((BackgroundWorker)sender).ReportProgress(-1, "No patch was given: /Install:<patch>, e.g. /Install:CP0535");
+                        break;
+                    }
                     string installPatchFileName = extraParameters[1] + ".cmd";
                     
                     if (!Functions.QuietInstallation)
@@ -379,6 +396,11 @@ namespace Renvenor.BRAVEBEX.RENBELIX.DLSPRONET.GUI.DLSInstallUtility
 
                 case "/installlanguage":
                     //The second parameter in the extraParameters array should be the "name" of the language to install
+                    if (extraParameters.Length < 2)
+                    {
+                        ((BackgroundWorker)sender).ReportProgress(-1, "No language was given: /InstallLanguage:<language>");
+                        break;
+                    }
                     string languageToInstall = extraParameters[1];
 
                     if (!Functions.QuietInstallation)
