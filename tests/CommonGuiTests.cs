@@ -62,6 +62,39 @@ namespace DLS.Tests
             }
         }
 
+        [Fact]
+        public void RoundedPanelClipsItsCornersAtItsFirstSizeAndDefaultRadius()
+        {
+            using (RENBELIXGradientPanel panel = new RENBELIXGradientPanel())
+            using (Bitmap bitmap = new Bitmap(panel.Width, panel.Height))
+            {
+                panel.StartColor = Color.Red;
+                panel.EndColor = Color.Blue;
+                panel.RoundCorners = RoundCorners.all;
+                panel.Rounded = true;
+                panel.DrawToBitmap(bitmap, new Rectangle(Point.Empty, panel.Size));
+
+                Assert.False(panel.Region.IsVisible(1, 1));
+                Assert.True(panel.Region.IsVisible(5, 5));
+            }
+        }
+
+        [Fact]
+        public void BordersAreDrawnOnTheEdgesOfAPanelAwayFromItsParentsOrigin()
+        {
+            using (RENBELIXGradientPanel panel = new RENBELIXGradientPanel())
+            using (Bitmap bitmap = new Bitmap(60, 40))
+            {
+                panel.SetBounds(100, 50, 60, 40);
+                panel.StartColor = Color.Red;
+                panel.EndColor = Color.Blue;
+                panel.Borders = GradPanelBorders.all;
+                panel.DrawToBitmap(bitmap, new Rectangle(0, 0, 60, 40));
+
+                Assert.Equal(Color.Gray.ToArgb(), bitmap.GetPixel(59, 20).ToArgb());
+            }
+        }
+
         [Theory]
         [InlineData(true, 1)]
         [InlineData(false, 0)]

@@ -176,6 +176,11 @@ namespace Renvenor.BRAVEBEX.Common.GUI
             set
             {
                 drawRounded = value;
+                // A region left from rounded painting would keep clipping the control.
+                if (!drawRounded)
+                {
+                    Region = null;
+                }
                 Invalidate();
             }
         }
@@ -284,6 +289,10 @@ namespace Renvenor.BRAVEBEX.Common.GUI
             // Derives the hover and pressed colours from the default start and end colours so they
             // are valid before any property is set.
             updateHighlights();
+            // Sizes the corner boxes for the default radius, and the rounded path for the initial
+            // size, which raises no Resize.
+            Radius = radius;
+            RENBELIXGradientPanel_Resize(this, EventArgs.Empty);
         }
         #endregion
 
@@ -426,8 +435,8 @@ namespace Renvenor.BRAVEBEX.Common.GUI
             }
             else
             {
-                // baseRect is set only in the Resize handler and is kept at least 1x1 there, so
-                // the brush rectangle is never empty.
+                // baseRect is set only in the Resize handler, which the constructor calls too, and
+                // is kept at least 1x1 there, so the brush rectangle is never empty.
                 using (LinearGradientBrush gp = new LinearGradientBrush(baseRect,
                                          col1, col2, gradAngle, true))
                 {
@@ -496,10 +505,16 @@ namespace Renvenor.BRAVEBEX.Common.GUI
                     path.CloseFigure();
 
                     // Clips the control to the path, so the area outside a rounded corner shows
-                    // the parent and takes no mouse input. The region persists after Rounded is
-                    // turned off.
+                    // the parent and takes no mouse input, until Rounded is turned off. The region
+                    // keeps its own copy of the path, and replaces the one of the last paint.
+                    Region lastRegion = Region;
                     Region = new Region(path);
+                    if (lastRegion != null)
+                    {
+                        lastRegion.Dispose();
+                    }
                     e.Graphics.FillPath(gp, path);
+                    path.Dispose();
 
                     if (drawGlassEffect)
                     {
@@ -516,9 +531,9 @@ namespace Renvenor.BRAVEBEX.Common.GUI
             if (borders != GradPanelBorders.none)
             {
                 Point A = new Point(0, 0);
-                Point B = new Point(Right, 0);
+                Point B = new Point(Width, 0);
                 Point C = new Point(0, Height);
-                Point D = new Point(Right, Height);
+                Point D = new Point(Width, Height);
 
                 if ((Borders&GradPanelBorders.top)==GradPanelBorders.top)
                 {
@@ -550,8 +565,8 @@ namespace Renvenor.BRAVEBEX.Common.GUI
                     {
                         if ((borders & GradPanelBorders.top)==GradPanelBorders.top && (Borders&GradPanelBorders.left)==GradPanelBorders.left)
                         {
-                            arcRect.X = Left;
-                            arcRect.Y = Top;
+                            arcRect.X = 0;
+                            arcRect.Y = 0;
                             e.Graphics.DrawArc(bordersPen, arcRect,180,90);
                         }
                     }
@@ -561,8 +576,8 @@ namespace Renvenor.BRAVEBEX.Common.GUI
                     {
                         if ((borders & GradPanelBorders.bottom)==GradPanelBorders.bottom && (Borders&GradPanelBorders.left)==GradPanelBorders.left)
                         {
-                            arcRect.X = Left;
-                            arcRect.Y = Bottom - arcRect.Height;
+                            arcRect.X = 0;
+                            arcRect.Y = Height - arcRect.Height;
                             e.Graphics.DrawArc(bordersPen, arcRect,90,90);
                         }
                     }
@@ -572,8 +587,8 @@ namespace Renvenor.BRAVEBEX.Common.GUI
                     {
                         if ((borders&GradPanelBorders.top)==GradPanelBorders.top && (Borders&GradPanelBorders.right)==GradPanelBorders.right)
                         {
-                            arcRect.X = Right - arcRect.Width;
-                            arcRect.Y = Top;
+                            arcRect.X = Width - arcRect.Width;
+                            arcRect.Y = 0;
                             e.Graphics.DrawArc(bordersPen, arcRect,270,90);
                         }
                     }
@@ -583,8 +598,8 @@ namespace Renvenor.BRAVEBEX.Common.GUI
                     {
                         if ((borders&GradPanelBorders.bottom)==GradPanelBorders.bottom && (Borders&GradPanelBorders.right)==GradPanelBorders.right)
                         {
-                            arcRect.X = Right - arcRect.Width;
-                            arcRect.Y = Bottom - arcRect.Height;
+                            arcRect.X = Width - arcRect.Width;
+                            arcRect.Y = Height - arcRect.Height;
                             e.Graphics.DrawArc(bordersPen, arcRect,0,90);
                         }
                     }

@@ -33,7 +33,7 @@ namespace Renvenor.BRAVEBEX.Common.GUI
         {
             InitializeComponent();
         }
-        private static DialogResult autoCloseResult;
+        private DialogResult autoCloseResult;
         protected override void Dispose(bool disposing)
         {
             // The timers are stopped before the base dispose, so no tick reaches a disposed form.
@@ -308,6 +308,7 @@ namespace Renvenor.BRAVEBEX.Common.GUI
                 DialogResult retVal = msg.ShowDialog(parentForm);
                 msg.autoCloseTimer.Stop();
                 msg.countDownTimer.Stop();
+                msg.Dispose();
                 return retVal;
 
             }
@@ -412,18 +413,18 @@ namespace Renvenor.BRAVEBEX.Common.GUI
         {
             if (this.timeout != -1)
             {
-                // The timeout is in milliseconds, and the countdown starts at whole seconds; for
-                // example, 15500 gives 15 and the last half second is dropped.
+                // The timeout is in milliseconds, and the countdown starts at whole seconds, less
+                // the second before the first tick; for example, 15500 gives 14 and the last half
+                // second is dropped.
                 this.autoCloseTimer.Interval = this.timeout;
                 this.autoCloseTimer.Enabled = true;
                 this.countDownTimer.Enabled = true;
-                this.timeRemaining = this.timeout / 1000;
+                this.timeRemaining = this.timeout / 1000 - 1;
             }
             else
                 this.countDownMessage.Hide();
 
-            // The preset answer is held in a static field, so it is shared by every instance and
-            // the one shown last sets it for the countdown text and the auto-close.
+            // Each box keeps its own preset answer for the countdown text and the auto-close.
             autoCloseResult = timeoutResult;
             this.SetDefaultButtons();
             System.Media.SystemSounds.Beep.Play();
@@ -524,7 +525,7 @@ namespace Renvenor.BRAVEBEX.Common.GUI
         {
             // Setting DialogResult before Close makes ShowDialog return the preset answer, the
             // same as a button press.
-            this.DialogResult = RENBELIXMessageBox.autoCloseResult;
+            this.DialogResult = this.autoCloseResult;
             this.autoCloseTimer.Stop();
             this.Close();
         }
@@ -558,7 +559,7 @@ namespace Renvenor.BRAVEBEX.Common.GUI
                 return;
             }
 
-            // The countdown shows the value, then decrements it, so a start of 15 shows 15 down to
+            // The countdown shows the value, then decrements it, so a start of 14 shows 14 down to
             // 0 before the line is hidden.
             if (timeRemaining < 0)
             {
