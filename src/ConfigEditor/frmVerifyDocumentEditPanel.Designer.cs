@@ -60,9 +60,9 @@ namespace Renvenor.BRAVEBEX.ConfigEditor
             this.gvVerification.Name = "gvVerification";
             this.gvVerification.Size = new System.Drawing.Size(744, 200);
             this.gvVerification.TabIndex = 0;
-            this.gvVerification.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.gvAILocation_CellContentClick);
-            this.gvVerification.RowEnter += new System.Windows.Forms.DataGridViewCellEventHandler(this.gvAILocation_RowEnter);
-            this.gvVerification.RowsRemoved += new System.Windows.Forms.DataGridViewRowsRemovedEventHandler(this.gvAILocation_RowsRemoved);
+            this.gvVerification.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.gvVerification_CellContentClick);
+            this.gvVerification.RowEnter += new System.Windows.Forms.DataGridViewCellEventHandler(this.gvVerification_RowEnter);
+            this.gvVerification.RowsRemoved += new System.Windows.Forms.DataGridViewRowsRemovedEventHandler(this.gvVerification_RowsRemoved);
             // 
             // colId
             // 

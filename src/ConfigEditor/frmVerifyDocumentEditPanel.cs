@@ -94,13 +94,13 @@ namespace Renvenor.BRAVEBEX.ConfigEditor
 
         #region Grid Code
 
-        private void gvAILocation_CellContentClick(object sender, DataGridViewCellEventArgs e)
+        private void gvVerification_CellContentClick(object sender, DataGridViewCellEventArgs e)
         {
             if (e.RowIndex != -1)
                 selectedRow = e.RowIndex;
         }
 
-        private void gvAILocation_RowEnter(object sender, DataGridViewCellEventArgs e)
+        private void gvVerification_RowEnter(object sender, DataGridViewCellEventArgs e)
         {
            
             if (e.RowIndex != -1)
@@ -153,7 +153,7 @@ namespace Renvenor.BRAVEBEX.ConfigEditor
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void gvAILocation_RowsRemoved(object sender, DataGridViewRowsRemovedEventArgs e)
+        private void gvVerification_RowsRemoved(object sender, DataGridViewRowsRemovedEventArgs e)
         {
             // Clear the property grid so it no longer shows an object whose row was removed.
             EPropGrid.SelectedObject = null;
