@@ -55,7 +55,6 @@ namespace Renvenor.BRAVEBEX.ConfigEditor
         /// </summary>
         public void UpdateControls()
         {
-            var verifyXml = "";
             var list = new List<Rule>();
             
             // Empty or whitespace-only data is treated as a new document and gets one default
@@ -70,16 +69,8 @@ namespace Renvenor.BRAVEBEX.ConfigEditor
             {
 
                 var verificationObj = new Rule(0, "", VerifyOption.NONE, StateOption.INACTIVE, "", 0, ServiceOption.DATABASE, "");
-                var holdObj = new List<Rule>
-                              {
-                                  verificationObj
-                              };
-
-                var defs = new VerificationRules(holdObj);
-                // This XML is built but never stored in configDoc; the document only changes when
-                // WriteEntry runs.
-                verifyXml = defs.Serialize();
-                list = defs.Rows;
+                // The document only changes when WriteEntry runs.
+                list = new List<Rule> { verificationObj };
             }
 
             // AutoGenerateColumns must be turned off before DataSource is set, or the grid adds
