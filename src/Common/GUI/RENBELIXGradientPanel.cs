@@ -206,7 +206,7 @@ namespace Renvenor.BRAVEBEX.Common.GUI
                 // diameter and sizeF are updated only here, and the rounded path and border arcs
                 // size their corner boxes from sizeF. For example, radius 10 gives diameter 20 and
                 // a 20x20 arc box.
-                diameter = (float)radius * 2;
+                diameter = radius * 2;
                 sizeF = new SizeF(diameter, diameter);
                 Invalidate();
             }
@@ -303,9 +303,8 @@ namespace Renvenor.BRAVEBEX.Common.GUI
         /// </summary>
         private Color calchighlight(Color selectedColor)
         {
-            Color col = Color.FromArgb((int)Math.Min(selectedColor.R + brightness, 255), (int)Math.Min(selectedColor.G + brightness, 255),
-                (int)Math.Min(selectedColor.B + brightness, 255));
-            return col;
+            return Color.FromArgb(Math.Min(selectedColor.R + brightness, 255), Math.Min(selectedColor.G + brightness, 255),
+                Math.Min(selectedColor.B + brightness, 255));
         }
         /// <summary>
         /// Darkens each channel by dimness, floored at 0, and the result is always opaque. With
@@ -313,9 +312,8 @@ namespace Renvenor.BRAVEBEX.Common.GUI
         /// </summary>
         private Color calclowlight(Color selectedColor)
         {
-            Color col = Color.FromArgb((int)Math.Max(selectedColor.R - dimness, 0), (int)Math.Max(selectedColor.G - dimness, 0),
-                (int)Math.Max(selectedColor.B - dimness, 0));
-            return col;
+            return Color.FromArgb(Math.Max(selectedColor.R - dimness, 0), Math.Max(selectedColor.G - dimness, 0),
+                Math.Max(selectedColor.B - dimness, 0));
         }
         private void updateHighlights()
         {
