@@ -411,10 +411,10 @@ namespace Renvenor.BRAVEBEX.Common.GUI
             if (!drawRounded)
             {
                 Rectangle rect = new Rectangle(0, 0, Math.Max(Width, 1), Math.Max(Height, 1));
-                using (LinearGradientBrush gp = new LinearGradientBrush(rect,
+                using (LinearGradientBrush brush = new LinearGradientBrush(rect,
                     col1, col2, gradAngle, true))
                 {
-                    e.Graphics.FillRectangle(gp, rect);
+                    e.Graphics.FillRectangle(brush, rect);
                     if (drawGlassEffect)
                     {
                         // The glass band covers the top part of the control. For example, Height
@@ -423,10 +423,10 @@ namespace Renvenor.BRAVEBEX.Common.GUI
                         // is 0.
                         int mid = Convert.ToInt32(Height * (glassPositionPercentage / 100d));
                         Rectangle glass = new Rectangle(glassPadLeft, 0, Math.Max(1, Width - glassPadRight - glassPadLeft), Math.Max(1, mid));
-                        using (LinearGradientBrush gpGlass = new LinearGradientBrush(glass,
+                        using (LinearGradientBrush glassBrush = new LinearGradientBrush(glass,
                             Color.FromArgb(glassBeginAlpha, 255, 255, 255), Color.FromArgb(glassEndAlpha, 255, 255, 255), 90, false))
                         {
-                            e.Graphics.FillRectangle(gpGlass, glass);
+                            e.Graphics.FillRectangle(glassBrush, glass);
                         }
                     }
                 }
@@ -435,7 +435,7 @@ namespace Renvenor.BRAVEBEX.Common.GUI
             {
                 // baseRect is set only in the Resize handler, which the constructor calls too, and
                 // is kept at least 1x1 there, so the brush rectangle is never empty.
-                using (LinearGradientBrush gp = new LinearGradientBrush(baseRect,
+                using (LinearGradientBrush brush = new LinearGradientBrush(baseRect,
                                          col1, col2, gradAngle, true))
                 {
                     GraphicsPath path = new GraphicsPath();
@@ -511,17 +511,17 @@ namespace Renvenor.BRAVEBEX.Common.GUI
                     {
                         lastRegion.Dispose();
                     }
-                    e.Graphics.FillPath(gp, path);
+                    e.Graphics.FillPath(brush, path);
                     path.Dispose();
 
                     if (drawGlassEffect)
                     {
                         int mid = Convert.ToInt32(Height * (glassPositionPercentage / 100d));
                         Rectangle glass = new Rectangle(glassPadLeft, 0, Math.Max(1,Width - glassPadRight - glassPadLeft), Math.Max(1, mid));
-                        using (LinearGradientBrush gpGlass = new LinearGradientBrush(glass,
+                        using (LinearGradientBrush glassBrush = new LinearGradientBrush(glass,
                             Color.FromArgb(glassBeginAlpha, 255, 255, 255), Color.FromArgb(glassEndAlpha, 255, 255, 255), 90, false))
                         {
-                            e.Graphics.FillRectangle(gpGlass, glass);
+                            e.Graphics.FillRectangle(glassBrush, glass);
                         }
                     }
                 }
