@@ -258,11 +258,9 @@ namespace Renvenor.BRAVEBEX.Common.GUI
             set
             {
                 this.message.Text = value;
-                // The value is a measured text height, despite the name; the form grows by the gap
-                // between it and the label height, plus 20 px.
-                int width = GetStringHeight(this.message.Text,this.message.Font);
-                
-                this.Height += width - message.Height + 20;
+                // The form grows by the gap between the measured text height and the label height,
+                // plus 20 px.
+                this.Height += GetStringHeight(this.message.Text,this.message.Font) - message.Height + 20;
             }
         }
         //creates the dialog and populates it with the given values
@@ -440,9 +438,7 @@ namespace Renvenor.BRAVEBEX.Common.GUI
 
         private void UpdateMessageBoxSize()
         {
-            int temp = RENBELIXMessageBox.GetStringHeight(message.Text,message.Font) - this.message.Height;
-
-            this.Height += temp;
+            this.Height += RENBELIXMessageBox.GetStringHeight(message.Text,message.Font) - this.message.Height;
 
         }
 
