@@ -264,7 +264,7 @@ namespace Renvenor.BRAVEBEX.Common.GUI
             }
         }
         //creates the dialog and populates it with the given values
-        new public static DialogResult Show(String text, String title, MessageBoxButtons buttons, int timeOut, DialogResult timeoutResult, BackgroundWorker bw, MessageBoxDefaultButton defaultButton = MessageBoxDefaultButton.Button1)
+        public static DialogResult Show(String text, String title, MessageBoxButtons buttons, int timeOut, DialogResult timeoutResult, BackgroundWorker bw, MessageBoxDefaultButton defaultButton = MessageBoxDefaultButton.Button1)
         {
             lock (semaphore)
             {
@@ -321,7 +321,7 @@ namespace Renvenor.BRAVEBEX.Common.GUI
             parentForm = parent;
         }
         // these overloads are based on the API offered by the 'regular' MessageBox
-        new public static DialogResult Show(String text, MessageBoxButtons buttons, Int32 timeOut, DialogResult timeoutResult, BackgroundWorker bw)
+        public static DialogResult Show(String text, MessageBoxButtons buttons, Int32 timeOut, DialogResult timeoutResult, BackgroundWorker bw)
         {
             // On any exception the same call is tried once more; a second failure is passed to the
             // caller.
@@ -335,7 +335,7 @@ namespace Renvenor.BRAVEBEX.Common.GUI
             }
         }
 
-        new public static DialogResult Show(String text, String title, Int32 timeOut, DialogResult timeoutResult, BackgroundWorker bw)
+        public static DialogResult Show(String text, String title, Int32 timeOut, DialogResult timeoutResult, BackgroundWorker bw)
         {
             return Show(text, title, MessageBoxButtons.OK, timeOut, timeoutResult,bw);
         }
